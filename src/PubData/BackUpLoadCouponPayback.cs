@@ -1,0 +1,9 @@
+namespace WelsaLia.PubData
+{
+    public class BackUpLoadCouponPayback
+    {
+        public int couponType;
+        public string couponTypeName;
+        public int payMoney;
+    }
+}

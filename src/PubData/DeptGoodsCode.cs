@@ -1,0 +1,8 @@
+namespace WelsaLia.PubData
+{
+    public class DeptGoodsCode
+    {
+        public string deptCode;
+        public string articleCode;
+    }
+}

@@ -1,0 +1,80 @@
+using System;
+using System.Text;
+using System.Data.Common;
+
+namespace WelsaLia.Utils
+{
+    public class DbUtils
+    {
+        public static int GetInt(DbDataReader reader, int index)
+        {
+            if (reader.IsDBNull(index))
+            {
+                return 0;
+            }
+            else
+            {
+                return int.Parse(reader.GetValue(index).ToString());
+            }
+        }
+
+        public static double GetDouble(DbDataReader reader, int index)
+        {
+            if (reader.IsDBNull(index))
+            {
+                return 0;
+            }
+            else
+            {
+                return Double.Parse(reader.GetValue(index).ToString());
+            }
+        }
+
+        public static string GetString(DbDataReader reader, int index)
+        {
+            if (reader.IsDBNull(index))
+            {
+                return "";
+            }
+            else
+            {
+                return reader.GetString(index);
+            }
+        }
+
+        public static bool GetBool(DbDataReader reader, int index)
+        {
+            int b = GetInt(reader, index);
+            if (b == 0)
+            {
+                return false;
+            }
+            else
+            {
+                return true;
+            }
+        }
+        public static DateTime GetDateTime(DbDataReader reader, int index)
+        {
+            if (reader.IsDBNull(index))
+            {
+                return DateTime.MinValue;
+            }
+            else
+            {
+                return reader.GetDateTime(index);
+            }
+        }
+        public static int GetMoney(DbDataReader reader, int index)
+        {
+            if (reader.IsDBNull(index))
+            {
+                return 0;
+            }
+            else
+            {
+                return CommonUtils.StringToMoney(reader.GetValue(index).ToString());
+            }
+        }
+    }
+}
