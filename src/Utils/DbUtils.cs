@@ -76,5 +76,25 @@ namespace WelsaLia.Utils
                 return CommonUtils.StringToMoney(reader.GetValue(index).ToString());
             }
         }
+
+        private static Random random = new Random();
+
+        /// <summary>
+        /// 生成随机字符串：数字、小写、大写、特殊字符按开关加入，custom为自定义字符
+        /// </summary>
+        public static string GetRandomString(int length, bool useNum, bool useLow, bool useUpp, bool useSpe, string custom)
+        {
+            string chars = custom;
+            if (useNum) chars += "0123456789";
+            if (useLow) chars += "abcdefghijklmnopqrstuvwxyz";
+            if (useUpp) chars += "ABCDEFGHIJKLMNOPQRSTUVWXYZ";
+            if (useSpe) chars += "!#$%&()*+,-.:;=?@[]^_{|}~";
+            StringBuilder sb = new StringBuilder();
+            for (int i = 0; i < length; i++)
+            {
+                sb.Append(chars[random.Next(chars.Length)]);
+            }
+            return sb.ToString();
+        }
     }
 }

@@ -1,0 +1,9 @@
+namespace WelsaLia.PubData
+{
+    public class Goods
+    {
+        public int SaleMoney;
+        public int Discount;
+        public double SaleCount;
+    }
+}

@@ -1,0 +1,6 @@
+namespace WelsaLia.PubData
+{
+    public class XYKItem
+    {
+    }
+}
