@@ -24,6 +24,14 @@ namespace WelsaLia.Proc
     public class WXCardProc
     {
         /// <summary>
+        /// 微信接口地址：appSettings的url_wxapi，未配置时为https://api.weixin.qq.com
+        /// </summary>
+        private static string WXApiUrl
+        {
+            get { return ConfigurationManager.AppSettings["url_wxapi"] ?? "https://api.weixin.qq.com"; }
+        }
+
+        /// <summary>
         ///  将电子发票插入用户卡包
         /// </summary>
         /// <param name="accesstoken"></param>
@@ -34,7 +42,7 @@ namespace WelsaLia.Proc
         /// <returns></returns>
         public static bool WXCard_SaveToWX(string accesstoken,WXSaveInvoiceReq req,string s_media_id,InvoiceInfoRes resData,ref WXSaveInvoiceRes res)
         {
-            string url = "https://api.weixin.qq.com/card/invoice/insert" + "?access_token=" + accesstoken;
+            string url = WXApiUrl + "/card/invoice/insert" + "?access_token=" + accesstoken;
 
             string appId = System.Configuration.ConfigurationManager.AppSettings["wxcard_appId"];
 
@@ -103,7 +111,7 @@ namespace WelsaLia.Proc
         {
 
             //获取ticket_wxcard
-            string url = "https://api.weixin.qq.com/cgi-bin/ticket/getticket" + "?access_token=" + accesstoken +
+            string url = WXApiUrl + "/cgi-bin/ticket/getticket" + "?access_token=" + accesstoken +
                 "&type=wx_card";
             string data = "";
 
@@ -134,7 +142,7 @@ namespace WelsaLia.Proc
 
             //获取ticket
 
-            url = "https://api.weixin.qq.com/cgi-bin/ticket/getticket" + "?access_token=" + accesstoken +
+            url = WXApiUrl + "/cgi-bin/ticket/getticket" + "?access_token=" + accesstoken +
                 "&type=jsapi";
             data = "";
 
@@ -172,7 +180,7 @@ namespace WelsaLia.Proc
 
             //获取ticket
 
-            string url = "https://api.weixin.qq.com/cgi-bin/ticket/getticket" + "?access_token=" + accesstoken +
+            string url = WXApiUrl + "/cgi-bin/ticket/getticket" + "?access_token=" + accesstoken +
                 "&type=jsapi";
             string data = "";
 
@@ -246,7 +254,7 @@ namespace WelsaLia.Proc
         {
 
            
-            string url = "https://api.weixin.qq.com/card/invoice/platform/createcard" + "?access_token=" + accesstoken;
+            string url = WXApiUrl + "/card/invoice/platform/createcard" + "?access_token=" + accesstoken;
 
             
             string reqBuffer = PbUtil.Serialize(req);
@@ -286,7 +294,7 @@ namespace WelsaLia.Proc
         public static bool WXCard_UploadPdfFile(string accesstoken,string PdfPath, ref WXUploadPdfFileRes res)
         {
 
-            string url = "https://api.weixin.qq.com/card/invoice/platform/setpdf" + "?access_token=" + accesstoken;
+            string url = WXApiUrl + "/card/invoice/platform/setpdf" + "?access_token=" + accesstoken;
 
 
             string response = string.Empty;
@@ -403,7 +411,7 @@ namespace WelsaLia.Proc
             CommonUtils.WriteLog("WXCard_SetContract", "");
        
            
-            string url = " https://api.weixin.qq.com/card/invoice/setbizattr?action=set_contact&access_token="+ accesstoken;
+            string url = " " + WXApiUrl + "/card/invoice/setbizattr?action=set_contact&access_token="+ accesstoken;
 
              
 
@@ -443,7 +451,7 @@ namespace WelsaLia.Proc
             string Secret = System.Configuration.ConfigurationManager.AppSettings["wxcard_secret"];
 
 
-            string url = "https://api.weixin.qq.com/cgi-bin/token?grant_type=client_credential&appid=" + AppId + "&secret=" + Secret;
+            string url = WXApiUrl + "/cgi-bin/token?grant_type=client_credential&appid=" + AppId + "&secret=" + Secret;
             string data = "";
             string response = string.Empty;
             bool ret = Trans(url, data, "GET", ref response);
@@ -475,7 +483,7 @@ namespace WelsaLia.Proc
         /// <returns></returns>
         public static bool WXCard_GetInvoiceAppId(string accesstoken,ref string s_pappid)
         {
-            string url = "https://api.weixin.qq.com/card/invoice/seturl?access_token=" + accesstoken;
+            string url = WXApiUrl + "/card/invoice/seturl?access_token=" + accesstoken;
             string data = "{}";
             string response = string.Empty;
 
@@ -521,7 +529,7 @@ namespace WelsaLia.Proc
         /// <returns></returns>
         public static bool WXCard_GetAuthurl( string accesstoken,string data,ref string auth_url)
         {
-            string url = "https://api.weixin.qq.com/card/invoice/getauthurl?access_token=" + accesstoken;
+            string url = WXApiUrl + "/card/invoice/getauthurl?access_token=" + accesstoken;
             string response = string.Empty;
 
             bool ret = Trans(url, data, "POST", ref response);
@@ -554,7 +562,7 @@ namespace WelsaLia.Proc
         /// <returns></returns>
         public static bool WXCard_GetAuthData(string accesstoken,string data, ref string invoice_status)
         {
-            string url = "https://api.weixin.qq.com/card/invoice/getauthdata?access_token=" + accesstoken;
+            string url = WXApiUrl + "/card/invoice/getauthdata?access_token=" + accesstoken;
             string response = string.Empty;
 
             bool ret = Trans(url, data, "POST", ref response);

@@ -1,6 +1,8 @@
 using System;
+using System.Configuration;
 using System.IO;
 using System.Xml;
+using WelsaLia.Stubs;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -9,6 +11,18 @@ namespace WelsaLia.Tests
 {
     public static class Settings
     {
+        private static WXStubServer stub;
+
+        // Starts the stand-in once, where this run's url_wxapi points, with its appid and secret.
+        public static void StartStub()
+        {
+            if (stub == null)
+            {
+                stub = new WXStubServer(ConfigurationManager.AppSettings["url_wxapi"] + "/", ConfigurationManager.AppSettings["wxcard_appId"], ConfigurationManager.AppSettings["wxcard_secret"]);
+                stub.Start();
+            }
+        }
+
         // Runs the callback in a new AppDomain whose config file is this run's with the given
         // appSettings (key, value, key, value...) changed, and gives back what it left as "result".
         public static object RunWith(CrossAppDomainDelegate callback, params string[] settings)
