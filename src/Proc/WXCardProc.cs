@@ -139,6 +139,10 @@ namespace WelsaLia.Proc
                 }
 
             }
+            else
+            {
+                return false;
+            }
 
             //获取ticket
 
@@ -166,7 +170,7 @@ namespace WelsaLia.Proc
                     return false;
                 }
             }
-            return true;
+            return ret;
 
         }
         /// <summary>
@@ -200,7 +204,7 @@ namespace WelsaLia.Proc
                     return false;
                 }
             }
-            return true;
+            return ret;
 
         }
         /// <summary>
@@ -242,7 +246,7 @@ namespace WelsaLia.Proc
                 }
             }
 
-            return true;
+            return ret;
 
         }
         /// <summary>
@@ -510,7 +514,7 @@ namespace WelsaLia.Proc
                 }
 
             }
-            return true;
+            return ret;
         }
         /// <summary>
         ///  获取授权页链接
@@ -549,7 +553,7 @@ namespace WelsaLia.Proc
                 }
 
             }
-            return true;
+            return ret;
         }
         /// <summary>
         ///  获取授权状态invoice_status 
@@ -592,7 +596,7 @@ namespace WelsaLia.Proc
                 }
 
             }
-            return true;
+            return ret;
         }
 
         #region HTTP操作类
@@ -649,10 +653,12 @@ namespace WelsaLia.Proc
                         stream.Write(byteArray, 0, byteArray.Length);
                     }
                     //在这里对接收到的页面内容进行处理 
-                    StreamReader sr = new StreamReader(webReq.GetResponse().GetResponseStream());
-                    String responseStr = sr.ReadToEnd().Trim();
-                    CommonUtils.WriteLog("接收:" + responseStr, "");
-                    response = responseStr;
+                    using (StreamReader sr = new StreamReader(webReq.GetResponse().GetResponseStream()))
+                    {
+                        String responseStr = sr.ReadToEnd().Trim();
+                        CommonUtils.WriteLog("接收:" + responseStr, "");
+                        response = responseStr;
+                    }
                 }
             }
             catch (Exception e)
@@ -667,9 +673,8 @@ namespace WelsaLia.Proc
         }
 
         /// <summary>
-        /// A return of true means only that Execute did not throw. RestSharp reports HTTP and
-        /// network failures inside the response, so Content may then be empty or hold an error
-        /// body.
+        /// RestSharp reports HTTP and network failures inside the response, not as exceptions, so
+        /// an unsuccessful response returns false as well, with the error text in response.
         /// </summary>
         private static bool Trans2(string url, string filePath, ref string response)
         {
@@ -683,6 +688,12 @@ namespace WelsaLia.Proc
                 request.AddFile("pdf", filePath);
                 IRestResponse restResponse = client.Execute(request);
                 response = restResponse.Content;
+                if (!restResponse.IsSuccessful)
+                {
+                    response = "访问失败：" + restResponse.StatusCode + " " + restResponse.ErrorMessage;
+                    CommonUtils.WriteLog("异常:" + response, "");
+                    return false;
+                }
             }
             catch (Exception e)
             {

@@ -201,8 +201,7 @@ namespace WelsaLia.Utils
         {
             System.Text.Encoding gbk = System.Text.Encoding.GetEncoding("gbk");
             System.Text.Encoding codingCp850 = System.Text.Encoding.GetEncoding("cp850");
-            byte[] temp = gbk.GetBytes(str);
-            temp = System.Text.Encoding.Convert(codingCp850, gbk, temp);
+            byte[] temp = codingCp850.GetBytes(str);
             return gbk.GetString(temp);
         }
 

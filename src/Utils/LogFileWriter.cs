@@ -39,49 +39,13 @@ namespace WelsaLia.Utils
                 System.IO.Directory.CreateDirectory(pathName);
             }
             string FilePathName = System.IO.Path.Combine(pathName, fileName);
-            if (myWriter == null)
+            lock (sync)
             {
-                try
-                {
-                    myWriter = new MyStreamWriter(FilePathName, true);
-                }
-                catch
-                {
-                    myWriter = null;
-                    return;
-                }
-                lock (sync)
+                if (myWriter == null)
                 {
                     try
                     {
-                        myWriter.WriteLine(logText);
-                        myWriter.Flush();
-                    }
-                    catch { }
-                }
-            }
-            else
-            {
-                if (myWriter.FileName == System.IO.Path.Combine(pathName, fileName))
-                {
-                    lock (sync)
-                    {
-                        try
-                        {
-                            myWriter.WriteLine(logText);
-                            myWriter.Flush();
-                        }
-                        catch { }
-                    }
-                    return;
-                }
-                else
-                {
-                    try
-                    {
-                        myWriter.Close();
-                        myWriter.Dispose();
-                        myWriter = new MyStreamWriter(System.IO.Path.Combine(pathName, fileName), true);
+                        myWriter = new MyStreamWriter(FilePathName, true);
                     }
                     catch
                     {
@@ -96,6 +60,45 @@ namespace WelsaLia.Utils
                             myWriter.Flush();
                         }
                         catch { }
+                    }
+                }
+                else
+                {
+                    if (myWriter.FileName == System.IO.Path.Combine(pathName, fileName))
+                    {
+                        lock (sync)
+                        {
+                            try
+                            {
+                                myWriter.WriteLine(logText);
+                                myWriter.Flush();
+                            }
+                            catch { }
+                        }
+                        return;
+                    }
+                    else
+                    {
+                        try
+                        {
+                            myWriter.Close();
+                            myWriter.Dispose();
+                            myWriter = new MyStreamWriter(System.IO.Path.Combine(pathName, fileName), true);
+                        }
+                        catch
+                        {
+                            myWriter = null;
+                            return;
+                        }
+                        lock (sync)
+                        {
+                            try
+                            {
+                                myWriter.WriteLine(logText);
+                                myWriter.Flush();
+                            }
+                            catch { }
+                        }
                     }
                 }
             }

@@ -3,6 +3,8 @@ using System.Configuration;
 using System.IO;
 using System.Security.Cryptography;
 using System.Text;
+using System.Text.RegularExpressions;
+using System.Threading.Tasks;
 using System.Xml;
 using WelsaLia.PubData;
 using WelsaLia.Utils;
@@ -56,6 +58,7 @@ namespace WelsaLia.Tests
             Assert.Null(CommonUtils.GetChinese(null));
             Assert.Equal(garbled, CommonUtils.TransStr("中文发票", 936, 850));
             Assert.Equal("ABC123", CommonUtils.cp850ToGbk("ABC123"));
+            Assert.Equal("中文发票", CommonUtils.cp850ToGbk(garbled));
         }
 
         [Fact]
@@ -145,6 +148,14 @@ namespace WelsaLia.Tests
             Assert.Contains("log", log);
             Assert.DoesNotContain("nosql", log);
             Directory.Delete(logPath, true);
+
+            // 两个线程交替写两个目录，每次都换日志文件，不丢行
+            string dirA = Path.Combine(Path.GetTempPath(), id + "a"), dirB = Path.Combine(Path.GetTempPath(), id + "b");
+            Parallel.For(0, 1000, i => LogFileWriter.Write(i % 2 == 0 ? dirA : dirB, "line"));
+            Assert.Equal(500, Regex.Matches(ReadLog(dirA), "line").Count);
+            Assert.Equal(500, Regex.Matches(ReadLog(dirB), "line").Count);
+            Directory.Delete(dirA, true);
+            Directory.Delete(dirB, true);
         }
 
         [Fact]

@@ -174,14 +174,25 @@ namespace WelsaLia.Tests
         }
 
         [Fact]
-        public void NothingListeningFailsCreateCard()
+        public void NothingListeningFails()
         {
             object ok = Settings.RunWith(() =>
             {
                 WXCreateCardRes res = new WXCreateCardRes();
-                AppDomain.CurrentDomain.SetData("result", WXCardProc.WXCard_CreateCard("token", new WXCreateCardReq(), ref res));
-            }, "url_wxapi", "http://127.0.0.1:1");
-            Assert.Equal(false, ok);
+                GetTicketRes tickets = new GetTicketRes();
+                WXUploadPdfFileRes upload = new WXUploadPdfFileRes();
+                string text = "";
+                AppDomain.CurrentDomain.SetData("result", new bool[] {
+                    WXCardProc.WXCard_CreateCard("token", new WXCreateCardReq(), ref res),
+                    WXCardProc.WXCard_GetTicket("token", ref tickets),
+                    WXCardProc.WXCard_GetJsapiTicket("token", ref text),
+                    WXCardProc.WXCard_WXService_GetTicket(ref tickets),
+                    WXCardProc.WXCard_GetInvoiceAppId("token", ref text),
+                    WXCardProc.WXCard_GetAuthurl("token", "{}", ref text),
+                    WXCardProc.WXCard_GetAuthData("token", "{}", ref text),
+                    WXCardProc.WXCard_UploadPdfFile("token", Path.GetTempFileName(), ref upload) });
+            }, "url_wxapi", "http://127.0.0.1:1", "url_wx", "http://127.0.0.1:1/wxservice/getticket");
+            Assert.Equal(new bool[8], ok);
         }
     }
 }
