@@ -302,7 +302,7 @@ namespace WelsaLia.Proc
 
 
             string response = string.Empty;
-            bool ret = Trans2(url, PdfPath, ref response);
+            bool ret = TransFile(url, PdfPath, ref response);
             if (ret)
             {
 
@@ -371,7 +371,7 @@ namespace WelsaLia.Proc
                 // values handed to the page, or the client-side check fails.
                 var text = string.Format("jsapi_ticket={0}&noncestr={1}&timestamp={2}&url={3}", jsapi_ticket, nonceStr,timestamp,url);
                
-                return Get_SHA_Method1(text);
+                return GetSha1(text);
             }
             catch (Exception ex)
             {
@@ -394,7 +394,7 @@ namespace WelsaLia.Proc
             return (int)(time - startTime).TotalSeconds;
         }
 
-        private static string Get_SHA_Method1(string strSource)
+        private static string GetSha1(string strSource)
         {
             SHA1CryptoServiceProvider SHA1Hasher = new SHA1CryptoServiceProvider();
           
@@ -411,7 +411,7 @@ namespace WelsaLia.Proc
         /// <returns></returns>
         public static string WXCard_SetContract(string accesstoken)
         {
-            string invoice_status = "";
+            string errcode = "";
             CommonUtils.WriteLog("WXCard_SetContract", "");
        
            
@@ -438,10 +438,10 @@ namespace WelsaLia.Proc
                 JObject jData = JObject.Parse(response);
                 // The raw errcode is returned as a string, "0" on success. It stays "" when the
                 // request itself failed.
-                invoice_status = jData["errcode"].ToString();
+                errcode = jData["errcode"].ToString();
             
             }
-            return invoice_status;
+            return errcode;
 
         }
         /// <summary>
@@ -676,7 +676,7 @@ namespace WelsaLia.Proc
         /// RestSharp reports HTTP and network failures inside the response, not as exceptions, so
         /// an unsuccessful response returns false as well, with the error text in response.
         /// </summary>
-        private static bool Trans2(string url, string filePath, ref string response)
+        private static bool TransFile(string url, string filePath, ref string response)
         {
             try
             {
