@@ -345,13 +345,12 @@ namespace WelsaLia.Proc
             // with retCode "02".
             if (resourceUrl.Length == 0)
             {
-                res.retCode = "02";
+                res.retCode = Constant.RETCODE_DATA_ERROR;
                 res.retMessage = "url传递错误" + resourceUrl;
                 return false;
             }
-            // The int timestamp is widened to Int64 only to match GetSignature's parameter, and
-            // the signed value is the same one returned in res.timestamp.
-            string signature =   GetSignature( jsapi_ticket, Convert.ToInt64(timestamp),nonceStr, resourceUrl, out res.retMessage);
+            // The signed timestamp is the same one returned in res.timestamp.
+            string signature =   GetSignature( jsapi_ticket, timestamp,nonceStr, resourceUrl, out res.retMessage);
             res.nonceStr = nonceStr;
             res.signature = signature;
             res.timestamp = timestamp;

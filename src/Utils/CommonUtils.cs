@@ -58,8 +58,7 @@ namespace WelsaLia.Utils
         public static string TransStr(string scr, int scrCodepage, int desCodepage)
         {
             if (scr == null) return scr;
-            byte[] src = new byte[scr.Length];
-            src = Encoding.GetEncoding(scrCodepage).GetBytes(scr);
+            byte[] src = Encoding.GetEncoding(scrCodepage).GetBytes(scr);
             return Encoding.GetEncoding(desCodepage).GetString(src);
         }
 

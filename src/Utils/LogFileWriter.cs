@@ -64,7 +64,7 @@ namespace WelsaLia.Utils
                 }
                 else
                 {
-                    if (myWriter.FileName == System.IO.Path.Combine(pathName, fileName))
+                    if (myWriter.FileName == FilePathName)
                     {
                         lock (sync)
                         {
@@ -83,7 +83,7 @@ namespace WelsaLia.Utils
                         {
                             myWriter.Close();
                             myWriter.Dispose();
-                            myWriter = new MyStreamWriter(System.IO.Path.Combine(pathName, fileName), true);
+                            myWriter = new MyStreamWriter(FilePathName, true);
                         }
                         catch
                         {
